@@ -1181,6 +1181,8 @@ namespace ISHelper
 			// process already sees the 64-bit view in the standard scan.
 			if (IntPtr.Size != 8)
 				ExamineLocalSQLServers64();
+
+			localSQLServerVersion.Sort();
 		}
 
 		// return 1 if user has rights to execute db-scripts
@@ -1219,13 +1221,13 @@ namespace ISHelper
 			return GetSQLRelease(localSQLServerVersion[localSQLServerVersion.Count - 1]);
 		}
 
-		// GetOCTAcadInstanceSQLServerVersion
+		// GetRENLARELAcadInstanceSQLServerVersion
 		//
 		// get the SQL Server release that is installed as instance of 
 		// OCTAcad.
 		//
 		// On failure return empty string
-		public string GetOCTAcadInstanceSQLServerVersion()
+		public string GetRENLARELAcadInstanceSQLServerVersion()
 		{
 			ExamineLocalSQLServers();
 			return GetSQLRelease(OCTAcadSQLServerVersion);
@@ -1418,7 +1420,7 @@ namespace ISHelper
 				return 0;
 		}
 
-		public int IsOCTAcadRunning()
+		public int IsRENLARELAcadRunning()
 		{
 			Process[] acadProcs = Process.GetProcessesByName("SuS.OCTAcad.Application");
 			if (acadProcs != null && acadProcs.Length > 0)

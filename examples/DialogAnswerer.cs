@@ -1,0 +1,152 @@
+// Stands in for the user at the screen, so the examples and the tests run under Xvfb: it answers
+// the modal dialogs of a run from answer lines, and prints what each dialog shows.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Examples
+{
+    /// <summary>
+    /// An answer line is "FormClass: step; step; ...", a step being "name=text" (types the text
+    /// into the control), "check name", "click name" or "close" (closes the dialog with Cancel).
+    /// The answers for a dialog class are used in the order given, one each time a dialog of that
+    /// class waits for input; a dialog with no answer left gets Enter (its AcceptButton, or OK).
+    /// Create it on the thread that shows the dialogs: its timer ticks in their message loops.
+    /// </summary>
+    public sealed class DialogAnswerer : IDisposable
+    {
+        private readonly Dictionary<string, Queue<string[]>> answers = new Dictionary<string, Queue<string[]>>();
+        private readonly Timer timer = new Timer { Interval = 150 };
+        private readonly Action<string> print;
+        private Form waiting;
+
+        public DialogAnswerer(Action<string> print)
+        {
+            this.print = print;
+            timer.Tick += delegate { AnswerWaitingDialog(); };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Each dialog answered, as "FormClass: the texts it showed".
+        /// </summary>
+        public List<string> Seen { get; } = new List<string>();
+
+        public void Add(string answer)
+        {
+            string[] parts = answer.Split(new[] { ':' }, 2);
+            if (!answers.ContainsKey(parts[0].Trim()))
+            {
+                answers[parts[0].Trim()] = new Queue<string[]>();
+            }
+            answers[parts[0].Trim()].Enqueue(parts[1].Split(';').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray());
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+
+        /// <summary>
+        /// Answers the topmost modal dialog once it has waited a whole tick. The answer runs
+        /// through BeginInvoke, outside the tick, so the dialogs it opens get answered in turn.
+        /// </summary>
+        private void AnswerWaitingDialog()
+        {
+            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+            if (top == null || top != waiting)
+            {
+                waiting = top;
+                return;
+            }
+            waiting = null;
+
+            string seen = top.GetType().Name + ": " + Describe(top);
+            Seen.Add(seen);
+            print("dialog " + seen);
+            Queue<string[]> queue;
+            string[] steps = answers.TryGetValue(top.GetType().Name, out queue) && queue.Count > 0 ? queue.Dequeue() : new string[0];
+            top.BeginInvoke((Action)delegate
+            {
+                foreach (string step in steps)
+                {
+                    Do(top, step);
+                }
+                if (steps.Length == 0)
+                {
+                    if (top.AcceptButton != null)
+                    {
+                        top.AcceptButton.PerformClick();
+                    }
+                    else
+                    {
+                        top.DialogResult = DialogResult.OK;
+                    }
+                }
+            });
+        }
+
+        private static void Do(Form form, string step)
+        {
+            int equals = step.IndexOf('=');
+            if (step == "close")
+            {
+                form.DialogResult = DialogResult.Cancel;
+            }
+            else if (equals > 0)
+            {
+                Find(form, step.Substring(0, equals)).Text = step.Substring(equals + 1);
+            }
+            else if (step.StartsWith("check "))
+            {
+                ((CheckBox)Find(form, step.Substring(6))).CheckState = CheckState.Checked;
+            }
+            else if (step.StartsWith("click "))
+            {
+                ((Button)Find(form, step.Substring(6))).PerformClick();
+            }
+            else
+            {
+                throw new ArgumentException("Unknown answer step: " + step);
+            }
+        }
+
+        private static Control Find(Form form, string name)
+        {
+            return form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// The title and the non-empty texts of the dialog's labels; a message box draws its
+        /// text itself, so Mono's field for it is read.
+        /// </summary>
+        private static string Describe(Form form)
+        {
+            List<string> texts = new List<string> { form.Text };
+            FieldInfo messageText = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (messageText != null)
+            {
+                texts.Add((string)messageText.GetValue(form));
+            }
+            texts.AddRange(Labels(form).Select(l => l.Text));
+            return string.Join(" | ", texts.Where(t => !string.IsNullOrEmpty(t)));
+        }
+
+        private static IEnumerable<Label> Labels(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is Label && control.Visible)
+                {
+                    yield return (Label)control;
+                }
+                foreach (Label label in Labels(control))
+                {
+                    yield return label;
+                }
+            }
+        }
+    }
+}
