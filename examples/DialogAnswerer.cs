@@ -119,8 +119,8 @@ namespace Examples
         }
 
         /// <summary>
-        /// The title and the non-empty texts of the dialog's labels; a message box draws its
-        /// text itself, so Mono's field for it is read.
+        /// The title, the non-empty texts of the dialog's labels and the errors its error
+        /// providers flag; a message box draws its text itself, so Mono's field for it is read.
         /// </summary>
         private static string Describe(Form form)
         {
@@ -130,21 +130,24 @@ namespace Examples
             {
                 texts.Add((string)messageText.GetValue(form));
             }
-            texts.AddRange(Labels(form).Select(l => l.Text));
+            List<Control> controls = Controls(form).ToList();
+            texts.AddRange(controls.OfType<Label>().Where(l => l.Visible).Select(l => l.Text));
+            foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType == typeof(ErrorProvider)))
+            {
+                ErrorProvider errors = (ErrorProvider)field.GetValue(form);
+                texts.AddRange(controls.Where(c => errors.GetError(c) != "").Select(c => c.Name + ": " + errors.GetError(c)));
+            }
             return string.Join(" | ", texts.Where(t => !string.IsNullOrEmpty(t)));
         }
 
-        private static IEnumerable<Label> Labels(Control parent)
+        private static IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control control in parent.Controls)
             {
-                if (control is Label && control.Visible)
+                yield return control;
+                foreach (Control child in Controls(control))
                 {
-                    yield return (Label)control;
-                }
-                foreach (Label label in Labels(control))
-                {
-                    yield return label;
+                    yield return child;
                 }
             }
         }
