@@ -17,13 +17,17 @@ namespace Examples
     /// </summary>
     public sealed class DialogAnswerer : IDisposable
     {
-        private readonly Dictionary<string, Queue<string[]>> answers = new Dictionary<string, Queue<string[]>>();
+        private readonly Dictionary<string, Queue<Action<Form>>> answers = new Dictionary<string, Queue<Action<Form>>>();
         private readonly Timer timer = new Timer { Interval = 150 };
         private readonly Action<string> print;
         private Form waiting;
 
         public DialogAnswerer(Action<string> print)
         {
+            // Mono's WCF client hands a reply to the calling thread's synchronization context;
+            // with WinForms' context on a thread that waits in a service call, the reply waits for
+            // the call's timeout. Without a context it is handed on by the thread pool.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             this.print = print;
             timer.Tick += delegate { AnswerWaitingDialog(); };
             timer.Start();
@@ -37,11 +41,20 @@ namespace Examples
         public void Add(string answer)
         {
             string[] parts = answer.Split(new[] { ':' }, 2);
-            if (!answers.ContainsKey(parts[0].Trim()))
+            string[] steps = parts[1].Split(';').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
+            Add(parts[0].Trim(), form => Array.ForEach(steps, step => Do(form, step)));
+        }
+
+        /// <summary>
+        /// Adds an answer given as code, run with the dialog on its thread.
+        /// </summary>
+        public void Add(string formClass, Action<Form> answer)
+        {
+            if (!answers.ContainsKey(formClass))
             {
-                answers[parts[0].Trim()] = new Queue<string[]>();
+                answers[formClass] = new Queue<Action<Form>>();
             }
-            answers[parts[0].Trim()].Enqueue(parts[1].Split(';').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray());
+            answers[formClass].Enqueue(answer);
         }
 
         public void Dispose()
@@ -66,26 +79,21 @@ namespace Examples
             string seen = top.GetType().Name + ": " + Describe(top);
             Seen.Add(seen);
             print("dialog " + seen);
-            Queue<string[]> queue;
-            string[] steps = answers.TryGetValue(top.GetType().Name, out queue) && queue.Count > 0 ? queue.Dequeue() : new string[0];
-            top.BeginInvoke((Action)delegate
+            Queue<Action<Form>> queue;
+            Action<Form> answer = answers.TryGetValue(top.GetType().Name, out queue) && queue.Count > 0 ? queue.Dequeue() : PressEnter;
+            top.BeginInvoke(answer, top);
+        }
+
+        private static void PressEnter(Form form)
+        {
+            if (form.AcceptButton != null)
             {
-                foreach (string step in steps)
-                {
-                    Do(top, step);
-                }
-                if (steps.Length == 0)
-                {
-                    if (top.AcceptButton != null)
-                    {
-                        top.AcceptButton.PerformClick();
-                    }
-                    else
-                    {
-                        top.DialogResult = DialogResult.OK;
-                    }
-                }
-            });
+                form.AcceptButton.PerformClick();
+            }
+            else
+            {
+                form.DialogResult = DialogResult.OK;
+            }
         }
 
         private static void Do(Form form, string step)
