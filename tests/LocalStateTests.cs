@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using IOPUtils;
 using Xunit;
@@ -37,17 +38,16 @@ public class LocalStateTests : IDisposable
     [Fact]
     public void SavedStateLoadsBackWhole()
     {
-        IOPLocalState saved = SaveState(s => s.TicketEnd = DateTime.UtcNow.AddHours(30));
+        IOPLocalState saved = SaveState(s => s.FunctionCounters.Increment(1));
 
         IOPLocalState loaded = new IOPLocalState();
         Assert.Equal(IOPStatus.StatusOk, loaded.LoadFromFile(file, 24, "25.0").Status);
         Assert.Equal(IOPStatus.StatusOk, loaded.EvaluteIntegrity().Status);
         Assert.Equal(saved.SaveToString(), loaded.SaveToString());
         Assert.Equal("demo", loaded.LoginName);
-        Assert.True(loaded.TicketNearlyExpired);
-        Assert.Equal(IOPModuleState.Demo, loaded.Modules.GetPermissionType(IOPFunctionID.OCAD2018));
-        Assert.True(loaded.Modules.HasPermission((int)IOPFunctionID.OCAD2018));
-        Assert.True(loaded.Modules.DemoFormRequired());
+        Assert.Equal("OCTAcad", loaded.Modules.Items.Single().Name);
+        Assert.Equal(1, loaded.FunctionCounters.Items.Single().Count);
+        Assert.True(loaded.TicketExpired);
     }
 
     [Fact]
@@ -104,7 +104,7 @@ public class LocalStateTests : IDisposable
     {
         IOPLocalState state = new IOPLocalState { ApplicationID = 24, LoginName = "demo", MachineID = 7 };
         state.HardwareSnapshot.CreateSnapshot(true);
-        state.Modules.Items.Add(new IOPModule { ModuleID = 1, Name = "OCTAcad", State = IOPModuleState.Demo, FunctionIDs = { (int)IOPFunctionID.OCAD2018 } });
+        state.Modules.Items.Add(new IOPModule { ModuleID = 1, Name = "OCTAcad", State = IOPModuleState.NotLicensed, FunctionIDs = { (int)IOPFunctionID.OCAD2018 } });
         change(state);
         Assert.True(state.SaveToFile(file));
         return state;
