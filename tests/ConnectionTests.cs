@@ -269,7 +269,7 @@ public class ConnectionTests : IDisposable
         return saved;
     }
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Examples;
 using ISHelper;
 using SqlServerStandIn;
@@ -20,10 +18,7 @@ public class DatabaseTests : IDisposable
 
     public DatabaseTests()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = ConnectionTests.FreePort();
         server = new TdsServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sqlserver.xml"), port);
         server.Start();
         address = "127.0.0.1," + port;
