@@ -166,6 +166,8 @@ public class ConnectionTests : IDisposable
     {
         Assert.True(connection.IsOnline);
         Assert.True(connection.TestIOPConnection());
+        // the service calls go through the default web proxy, which carries the user's credentials
+        Assert.Same(CredentialCache.DefaultCredentials, WebRequest.DefaultWebProxy.Credentials);
 
         service.Stop();
         try

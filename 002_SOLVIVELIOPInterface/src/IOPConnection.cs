@@ -940,7 +940,7 @@ namespace SOLVIVEL.IOPInterface
             }
             if (iopResult.Status != IOPStatus.StatusOk)
             {
-                // Returns while the status form is still shown.
+                statusform.CloseForm();
                 return iopResult;
             }
 
@@ -1177,8 +1177,7 @@ namespace SOLVIVEL.IOPInterface
 
         public IOPResult GetApplicationLink(int linkType, ref string url)
         {
-            Service.GetApplicationLinkByVersion((int)this.LocalState.ApplicationID, this.localState.ApplicationVersion, linkType, ref url);
-            return new IOPResult(IOPStatus.StatusOk);
+            return Service.GetApplicationLinkByVersion((int)this.LocalState.ApplicationID, this.localState.ApplicationVersion, linkType, ref url);
         }
 
         public ServiceReferenceIOP.Countries[] GetCountries(Form OwnerForm)
@@ -1293,8 +1292,8 @@ namespace SOLVIVEL.IOPInterface
         }
 
         /// <summary>
-        /// On any failure here svc stays null. The Service property then returns null and retries
-        /// the creation on its next access.
+        /// On any failure here svc stays null and the error goes to the caller. The Service
+        /// property retries the creation on its next access.
         /// </summary>
         private void CreateService()
         {
@@ -1303,8 +1302,9 @@ namespace SOLVIVEL.IOPInterface
             if (proxy != null)
             {
                 // Lets the service calls pass an authenticating proxy with the user's Windows
-                // credentials.
+                // credentials: the binding uses the default web proxy.
                 proxy.Credentials = System.Net.CredentialCache.DefaultCredentials;
+                System.Net.WebRequest.DefaultWebProxy = proxy;
             }
 
             try
@@ -1352,7 +1352,7 @@ namespace SOLVIVEL.IOPInterface
             }
             catch
             {
-
+                throw;
             }
         }
     }
