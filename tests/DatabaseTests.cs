@@ -94,6 +94,9 @@ public class DatabaseTests : IDisposable
 
         Assert.Equal(0, helper.CreateUser("planner"));
         Assert.Contains("Violation of PRIMARY KEY constraint 'PK_appUsers'", answerer.Seen[0]);
+
+        // an installer's \0-padded name is the same user, already in the role
+        Assert.Equal(0, helper.CreateUser("planner\0\0"));
     }
 
     [Fact]

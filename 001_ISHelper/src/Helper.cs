@@ -310,9 +310,11 @@ namespace ISHelper
 			string[] keyNames = sourceKey.GetSubKeyNames();
 			foreach (string keyName in keyNames)
 			{
-				RegistryKey keyFrom = sourceKey.OpenSubKey(keyName);
-				RegistryKey keyTo = destinationKey.CreateSubKey(keyName);
-				RecurseCopyKey(keyFrom, keyTo);
+				using (RegistryKey keyFrom = sourceKey.OpenSubKey(keyName))
+				using (RegistryKey keyTo = destinationKey.CreateSubKey(keyName))
+				{
+					RecurseCopyKey(keyFrom, keyTo);
+				}
 			}
 		}
 
@@ -467,9 +469,9 @@ namespace ISHelper
 				try
 				{
 					if (trusted != 0)
-						cmdText = string.Format("Server={0};Database={1};Trusted_Connection=Yes", server, database);
+						cmdText = new SqlConnectionStringBuilder { DataSource = server, InitialCatalog = database, IntegratedSecurity = true }.ConnectionString;
 					else
-						cmdText = string.Format("Server={0};Database={1};Uid={2};Pwd={3}", server, database, user, password);
+						cmdText = new SqlConnectionStringBuilder { DataSource = server, InitialCatalog = database, UserID = user, Password = password }.ConnectionString;
 					connection.ConnectionString = cmdText;
 
 					connection.Open();
@@ -1323,11 +1325,10 @@ namespace ISHelper
 			try
 			{
 				SqlCommand myCommand = connection.CreateCommand();
-				// Uses the raw parameter, not the \0-cleaned name. On failure the earlier row
-				// count is returned.
+				// On failure the earlier row count is returned.
 				txt = "EXEC sp_addrolemember 'db_OCAD', @memberName";
 				myCommand.CommandText = txt;
-				myCommand.Parameters.AddWithValue("@memberName", userNamePara);
+				myCommand.Parameters.AddWithValue("@memberName", userName);
 
 				rtValue = myCommand.ExecuteNonQuery();
 			}
